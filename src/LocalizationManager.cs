@@ -300,7 +300,6 @@ public class LocalizationManager : MonoBehaviour
 
                     break;
             }
-        // Unlike SelectLanguage(), this path does not call ChangeLangETC.
         switch (i)
         {
             case 0:
@@ -336,6 +335,8 @@ public class LocalizationManager : MonoBehaviour
             default:
                 break;
         }
+
+        GameManager.instance.ChangeLangETC();
     }
 
     /// <summary>

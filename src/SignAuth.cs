@@ -54,9 +54,9 @@ public class SignAuth : MonoBehaviour
                LEADERBOARDID,
                LeaderboardStart.PlayerCentered, 1, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, (data) =>
                {
-                   // PlayerScore can be null for a player with no entry; the resulting exception
-                   // inside this callback is not caught by the surrounding try.
-                   if (data != null && GameManager.instance.maxScore < data.PlayerScore.value)
+                   // PlayerScore is null for a player with no entry; that counts as a score of 0.
+                   long boardScore = data != null && data.PlayerScore != null ? data.PlayerScore.value : 0;
+                   if (data != null && GameManager.instance.maxScore < boardScore)
                    {
 
                        // The leaderboard value is a long and is narrowed to int here.
@@ -67,7 +67,7 @@ public class SignAuth : MonoBehaviour
 
                    }
 
-                   else if (data != null && GameManager.instance.maxScore > data.PlayerScore.value)
+                   else if (data != null && GameManager.instance.maxScore > boardScore)
                    {
                        ReportScore((int)GameManager.instance.maxScore);
 

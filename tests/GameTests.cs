@@ -65,4 +65,28 @@ public class GameTests
         Assert.Equal("tr", PlayerPrefs.GetString("Language"));
         Assert.Equal("Türkçe", GameManager.instance.languageText.text);
     }
+
+    [Fact]
+    public void SelectLanguageByFlag()
+    {
+        Start();
+        LocalizationManager.instance.SelectLanguage(2);
+        Assert.Equal("Deutsch", GameManager.instance.languageText.text);
+    }
+
+    static long? Board()
+    {
+        long? best = null;
+        Social.LoadScores("YOUR_LEADERBOARD_ID", scores => best = scores.Length > 0 ? scores[0].value : null);
+        return best;
+    }
+
+    [Fact]
+    public void BestScoreSync()
+    {
+        Start();
+        GameManager.instance.maxScore = 120;
+        SignAuth.instance.AdjustStoreVaraibles();
+        Assert.Equal(120, Board());
+    }
 }
