@@ -75,7 +75,7 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            if (localUser.authenticated && (PlayerEntry(board) == null || PlayerEntry(board).value < score))
+            if (localUser.authenticated && (!bests.TryGetValue(board, out long best) || best < score))
             {
                 bests[board] = score;
             }
