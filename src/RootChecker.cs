@@ -11,6 +11,7 @@ using System.Security.Cryptography.X509Certificates;
 /// Asks an Android Java helper once at start whether the device is rooted; other scripts read
 /// isRooted through instance.
 /// </summary>
+[DefaultExecutionOrder(-1)]
 public class RootChecker : MonoBehaviour
 {
 
@@ -39,7 +40,7 @@ public class RootChecker : MonoBehaviour
             try
             {
                 Debug.Log("CHECKING DEVICE ROOT STATE...");
-                AndroidJavaClass obj = new AndroidJavaClass("rootchecker.galnedor.com.rootcheck.Helper");
+                using AndroidJavaClass obj = new AndroidJavaClass("rootchecker.galnedor.com.rootcheck.Helper");
                 isRooted = obj.CallStatic<bool>("isDeviceRooted"); //this returns true or false after checking device rooted state
                 Debug.Log("IS DEVICE ROOTED:" + isRooted);
             }

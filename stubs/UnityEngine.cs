@@ -36,7 +36,7 @@ namespace UnityEngine
         {
             frame++;
             Time.time += seconds;
-            List<MonoBehaviour> due = starts.ToList();
+            List<MonoBehaviour> due = starts.OrderBy(behaviour => behaviour.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
             starts.Clear();
             foreach (MonoBehaviour behaviour in due)
             {
@@ -199,6 +199,18 @@ namespace UnityEngine
         internal Component Clone()
         {
             return (Component)MemberwiseClone();
+        }
+    }
+
+    /// <summary>Scripts with a lower order run their Start first; the default is 0.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class DefaultExecutionOrder : Attribute
+    {
+        public int order;
+
+        public DefaultExecutionOrder(int order)
+        {
+            this.order = order;
         }
     }
 
@@ -477,7 +489,7 @@ namespace UnityEngine
     /// There is no Java VM here: CallStatic is answered by the static method of the same name on the
     /// type registered under the Java class's name, which stands for the device.
     /// </summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         public static Dictionary<string, Type> device = new Dictionary<string, Type>();
         string className;
@@ -494,6 +506,11 @@ namespace UnityEngine
                 throw new Exception("java.lang.ClassNotFoundException: " + className);
             }
             return (T)type.GetMethod(methodName).Invoke(null, args);
+        }
+
+        /// <summary>Holds no Java reference here, so there is nothing to release.</summary>
+        public void Dispose()
+        {
         }
     }
 }
