@@ -92,34 +92,34 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
             if(GameManager.instance.bubbleMaker.childCount > 0)
             {
 
-                 Transform frBasll = GameManager.instance.bubbleMaker.GetChild(0);
+                 Transform firedBubble = GameManager.instance.bubbleMaker.GetChild(0);
 
                  // Physics components are added only at launch, so a waiting bubble does not
                  // collide. Adding them to an already launched bubble would fail, which is why
                  // GetChild(0) must be the unlaunched one.
-                 frBasll.gameObject.AddComponent<Rigidbody2D>();
-                 frBasll.gameObject.AddComponent<CircleCollider2D>();
-                 frBasll.GetChild(0).gameObject.AddComponent<Rigidbody2D>();
-                 frBasll.GetChild(0).gameObject.AddComponent<CircleCollider2D>();
-                 frBasll.GetChild(0).gameObject.AddComponent<Gravitygravity>();
+                 firedBubble.gameObject.AddComponent<Rigidbody2D>();
+                 firedBubble.gameObject.AddComponent<CircleCollider2D>();
+                 firedBubble.GetChild(0).gameObject.AddComponent<Rigidbody2D>();
+                 firedBubble.GetChild(0).gameObject.AddComponent<CircleCollider2D>();
+                 firedBubble.GetChild(0).gameObject.AddComponent<Gravitygravity>();
 
                  // The child is a kinematic trigger with a larger radius, so it detects neighbours
                  // without pushing them.
-                 frBasll.GetChild(0).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-                 frBasll.GetChild(0).GetComponent<CircleCollider2D>().radius = 0.7f;
-                 frBasll.GetChild(0).GetComponent<CircleCollider2D>().isTrigger = true;
+                 firedBubble.GetChild(0).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+                 firedBubble.GetChild(0).GetComponent<CircleCollider2D>().radius = 0.7f;
+                 firedBubble.GetChild(0).GetComponent<CircleCollider2D>().isTrigger = true;
 
-                 frBasll.GetComponent<CircleCollider2D>().radius = 0.353f;
-                 frBasll.GetComponent<Rigidbody2D>().sharedMaterial = GameManager.instance.kayma;
-                 frBasll.GetComponent<Rigidbody2D>().drag = 0f;
-                 frBasll.GetComponent<Rigidbody2D>().gravityScale = 0f;
-                 frBasll.GetComponent<Rigidbody2D>().angularDrag = 0.01f;
-                 frBasll.GetComponent<Rigidbody2D>().collisionDetectionMode = CollisionDetectionMode2D.Continuous;
-                 frBasll.GetComponent<Rigidbody2D>().constraints =  RigidbodyConstraints2D.FreezeRotation;
+                 firedBubble.GetComponent<CircleCollider2D>().radius = 0.353f;
+                 firedBubble.GetComponent<Rigidbody2D>().sharedMaterial = GameManager.instance.kayma;
+                 firedBubble.GetComponent<Rigidbody2D>().drag = 0f;
+                 firedBubble.GetComponent<Rigidbody2D>().gravityScale = 0f;
+                 firedBubble.GetComponent<Rigidbody2D>().angularDrag = 0.01f;
+                 firedBubble.GetComponent<Rigidbody2D>().collisionDetectionMode = CollisionDetectionMode2D.Continuous;
+                 firedBubble.GetComponent<Rigidbody2D>().constraints =  RigidbodyConstraints2D.FreezeRotation;
 
-                 frBasll.GetComponent<Bubble>().firstThrow = true;
-                 frBasll.GetComponent<Bubble>().firstHit = true;
-                 StartCoroutine(frBasll.GetComponent<Bubble>().DeActivateBubble());
+                 firedBubble.GetComponent<Bubble>().firstThrow = true;
+                 firedBubble.GetComponent<Bubble>().firstHit = true;
+                 StartCoroutine(firedBubble.GetComponent<Bubble>().DeActivateBubble());
 
 
 
@@ -129,7 +129,7 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
 
                  // The body turns dynamic only after setup, so the force below applies to the
                  // final configuration.
-                 frBasll.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
+                 firedBubble.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
 
 
 
@@ -141,16 +141,14 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
                  bu = -eventData.position + bu;
 
 
-                 float da1 = bu.x * bu.x;
-                 float da2 = bu.y * bu.y;
-                 float toplamda = Mathf.Sqrt(da1 + da2);
-                 frBasll.GetComponent<Rigidbody2D>().AddForce(new Vector2(-bu.x, -bu.y) * speed / (toplamda), ForceMode2D.Force);
+                 float toplamda = Mathf.Sqrt(bu.x * bu.x + bu.y * bu.y);
+                 firedBubble.GetComponent<Rigidbody2D>().AddForce(new Vector2(-bu.x, -bu.y) * speed / toplamda, ForceMode2D.Force);
 
 
 
                  // Moving the bubble out of bubbleMaker before SpawnBubble keeps the next bubble
                  // at child index 0.
-                 frBasll.SetParent(GameManager.instance.bubbles);
+                 firedBubble.SetParent(GameManager.instance.bubbles);
 
 
 
@@ -167,43 +165,43 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
             // tempVec is zero and nothing fires.
             if (tempVec != Vector2.zero && GameManager.instance.bubbleMaker.childCount > 0)
             {
-                Transform frBasll2 = GameManager.instance.bubbleMaker.GetChild(0);
+                Transform firedBubble = GameManager.instance.bubbleMaker.GetChild(0);
 
-                frBasll2.gameObject.AddComponent<Rigidbody2D>();
-                frBasll2.gameObject.AddComponent<CircleCollider2D>();
-                frBasll2.GetChild(0).gameObject.AddComponent<Rigidbody2D>();
-                frBasll2.GetChild(0).gameObject.AddComponent<CircleCollider2D>();
-                frBasll2.GetChild(0).gameObject.AddComponent<Gravitygravity>();
+                firedBubble.gameObject.AddComponent<Rigidbody2D>();
+                firedBubble.gameObject.AddComponent<CircleCollider2D>();
+                firedBubble.GetChild(0).gameObject.AddComponent<Rigidbody2D>();
+                firedBubble.GetChild(0).gameObject.AddComponent<CircleCollider2D>();
+                firedBubble.GetChild(0).gameObject.AddComponent<Gravitygravity>();
 
-                frBasll2.GetChild(0).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-                frBasll2.GetChild(0).GetComponent<CircleCollider2D>().radius = 0.7f;
-                frBasll2.GetChild(0).GetComponent<CircleCollider2D>().isTrigger = true;
+                firedBubble.GetChild(0).GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+                firedBubble.GetChild(0).GetComponent<CircleCollider2D>().radius = 0.7f;
+                firedBubble.GetChild(0).GetComponent<CircleCollider2D>().isTrigger = true;
 
-                frBasll2.GetComponent<CircleCollider2D>().radius = 0.353f;
-                frBasll2.GetComponent<Rigidbody2D>().sharedMaterial = GameManager.instance.kayma;
-                frBasll2.GetComponent<Rigidbody2D>().drag = 0f;
-                frBasll2.GetComponent<Rigidbody2D>().gravityScale = 0f;
-                frBasll2.GetComponent<Rigidbody2D>().angularDrag = 0.01f;
-                frBasll2.GetComponent<Rigidbody2D>().collisionDetectionMode = CollisionDetectionMode2D.Continuous;
-                frBasll2.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+                firedBubble.GetComponent<CircleCollider2D>().radius = 0.353f;
+                firedBubble.GetComponent<Rigidbody2D>().sharedMaterial = GameManager.instance.kayma;
+                firedBubble.GetComponent<Rigidbody2D>().drag = 0f;
+                firedBubble.GetComponent<Rigidbody2D>().gravityScale = 0f;
+                firedBubble.GetComponent<Rigidbody2D>().angularDrag = 0.01f;
+                firedBubble.GetComponent<Rigidbody2D>().collisionDetectionMode = CollisionDetectionMode2D.Continuous;
+                firedBubble.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
 
-                frBasll2.GetComponent<Bubble>().firstThrow = true;
-                frBasll2.GetComponent<Bubble>().firstHit = true;
-                StartCoroutine(frBasll2.GetComponent<Bubble>().DeActivateBubble());
+                firedBubble.GetComponent<Bubble>().firstThrow = true;
+                firedBubble.GetComponent<Bubble>().firstHit = true;
+                StartCoroutine(firedBubble.GetComponent<Bubble>().DeActivateBubble());
 
 
 
                 float speed = 400f;
 
 
-                frBasll2.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
+                firedBubble.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
 
-                frBasll2.GetComponent<Rigidbody2D>().AddForce(tempVec*speed/(hippo), ForceMode2D.Force);
-
-
+                firedBubble.GetComponent<Rigidbody2D>().AddForce(tempVec*speed/hippo, ForceMode2D.Force);
 
 
-                frBasll2.SetParent(GameManager.instance.bubbles);
+
+
+                firedBubble.SetParent(GameManager.instance.bubbles);
                 GameManager.instance.SpawnBubble();
             }
           
@@ -223,7 +221,6 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
             Vector2 bu = Camera.main.WorldToScreenPoint(new Vector2(GameManager.instance.bubbleMaker.position.x, GameManager.instance.bubbleMaker.position.y));
 
 
-            Vector2 bu2 = bu;
             float deger = Mathf.Abs(eventData.position.x - bu.x);
             float ilkdeger = (deger * 150f) / 375f;
             float alttakideger = bu.y + ilkdeger;
@@ -231,15 +228,14 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
 
             pointerParent.gameObject.SetActive(true);
 
-            Vector3 dd;
             if (eventData.position.y > alttakideger)
             {
-                dd = renderCamera.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, 0));
+                Vector3 touchPoint = renderCamera.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, 0));
 
 
                 // Rotates the pointer so its up axis faces the touch; z is measured
                 // counter-clockwise, so 30 to 90 degrees aims left and 270 to 330 aims right.
-                pointerParent.rotation = Quaternion.LookRotation(Vector3.forward, dd - pointerParent.position);
+                pointerParent.rotation = Quaternion.LookRotation(Vector3.forward, touchPoint - pointerParent.position);
 
                 if (pointerParent.eulerAngles.z < 90f)
                 {
@@ -250,7 +246,7 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
                         // Puts the bounce marker where the aim ray meets the side wall at x =
                         // ±2.8, which is 2.8·tan(angle from horizontal) above y = -3.85.
                         float cos = Mathf.Cos(Mathf.Deg2Rad * (90f - pointerParent.eulerAngles.z));
-                        float rateCos = (2.8f) / cos;
+                        float rateCos = 2.8f / cos;
                         pointer2.position = new Vector2(-2.8f, rateCos * Mathf.Sin(Mathf.Deg2Rad * (90f - pointerParent.eulerAngles.z)) - 3.85f);
                         pointer2.eulerAngles = new Vector3(0, 0, 0 - pointerParent.eulerAngles.z - yoffsetR);
 
@@ -270,7 +266,7 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
                         print("sağa click");
                         pointer2.gameObject.SetActive(true);
                         float cos = Mathf.Cos(Mathf.Deg2Rad * (90f + pointerParent.eulerAngles.z));
-                        float rateCos = (2.8f) / cos;
+                        float rateCos = 2.8f / cos;
                         pointer2.position = new Vector2(2.8f, rateCos * Mathf.Sin(Mathf.Deg2Rad * (90f + pointerParent.eulerAngles.z)) - 3.85f);
                         pointer2.eulerAngles = new Vector3(0, 0, 0 - pointerParent.eulerAngles.z + yoffset);
                     }
@@ -287,12 +283,10 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
                 }
 
 
-                bu2 = -eventData.position + bu2;
+                bu = -eventData.position + bu;
 
 
-                float da1 = bu2.x * bu2.x;
-                float da2 = bu2.y * bu2.y;
-                float toplamda = Mathf.Sqrt(da1 + da2);
+                float toplamda = Mathf.Sqrt(bu.x * bu.x + bu.y * bu.y);
 
                
 
@@ -301,7 +295,7 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
 
                 // Only aims above the line are stored, so a release below it reuses the last good
                 // aim.
-                tempVec= new Vector2(-bu2.x, -bu2.y);
+                tempVec= new Vector2(-bu.x, -bu.y);
                 hippo = toplamda;
             }
 
@@ -333,20 +327,18 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
 
             pointerParent.gameObject.SetActive(true);
 
-            Vector2 bu2 = bu;
             float deger = Mathf.Abs(eventData.position.x - bu.x);
             float ilkdeger = (deger * 150f) / 375f;
             float alttakideger = bu.y + ilkdeger;
-            Vector3 dd;
 
 
             if (eventData.position.y > alttakideger)
             {
 
-                dd = renderCamera.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, 0));
+                Vector3 touchPoint = renderCamera.ScreenToWorldPoint(new Vector3(eventData.position.x, eventData.position.y, 0));
 
 
-                pointerParent.rotation = Quaternion.LookRotation(Vector3.forward, dd - pointerParent.position);
+                pointerParent.rotation = Quaternion.LookRotation(Vector3.forward, touchPoint - pointerParent.position);
                 if (pointerParent.eulerAngles.z < 90f)
                 {
                     if (pointerParent.eulerAngles.z > 30f)
@@ -354,7 +346,7 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
                         print("sola drag");
                         pointer2.gameObject.SetActive(true);
                         float cos = Mathf.Cos(Mathf.Deg2Rad * (90f - pointerParent.eulerAngles.z));
-                        float rateCos = (2.8f) / cos;
+                        float rateCos = 2.8f / cos;
                         pointer2.position = new Vector2(-2.8f, rateCos * Mathf.Sin(Mathf.Deg2Rad * (90f - pointerParent.eulerAngles.z)) - 3.85f);
                         pointer2.eulerAngles = new Vector3(0, 0, 0 - pointerParent.eulerAngles.z - yoffsetR);
 
@@ -374,7 +366,7 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
                         print("sağa drag");
                         pointer2.gameObject.SetActive(true);
                         float cos = Mathf.Cos(Mathf.Deg2Rad * (90f + pointerParent.eulerAngles.z));
-                        float rateCos = (2.8f) / cos;
+                        float rateCos = 2.8f / cos;
                         pointer2.position = new Vector2(2.8f, rateCos * Mathf.Sin(Mathf.Deg2Rad * (90f + pointerParent.eulerAngles.z)) - 3.85f);
                         pointer2.eulerAngles = new Vector3(0, 0, 0 - pointerParent.eulerAngles.z + yoffset);
                     }
@@ -389,17 +381,15 @@ public class ThrowBall : MonoBehaviour , IBeginDragHandler, IEndDragHandler, IDr
                     pointer2.gameObject.SetActive(false);
                 }
 
-                bu2 = -eventData.position + bu2;
+                bu = -eventData.position + bu;
 
 
-                float da1 = bu2.x * bu2.x;
-                float da2 = bu2.y * bu2.y;
-                float toplamda = Mathf.Sqrt(da1 + da2);
+                float toplamda = Mathf.Sqrt(bu.x * bu.x + bu.y * bu.y);
 
                
 
 
-                tempVec = new Vector2(-bu2.x, -bu2.y);
+                tempVec = new Vector2(-bu.x, -bu.y);
                 hippo = toplamda;
             }
 
