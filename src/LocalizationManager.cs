@@ -139,35 +139,35 @@ public class LocalizationManager : MonoBehaviour
     /// Returns "?" when the key is missing from the active table or the table is null, so callers
     /// never get an exception.
     /// </summary>
-    public string GetLocalizedText(string text)
+    public string GetLocalizedText(string key)
     {
 
         try
         {
             if (Localization.Language == "tr")
             {
-                return trText[text];
+                return trText[key];
             }
             else if (Localization.Language == "fr")
             {
-                return frText[text];
+                return frText[key];
             }
 
             else if (Localization.Language == "de")
             {
 
-                return deText[text];
+                return deText[key];
             }
 
             else if (Localization.Language == "es")
             {
 
-                return esText[text];
+                return esText[key];
             }
 
             else
             {
-                return enText [text];
+                return enText [key];
             }
         }
         catch(System.Exception)
@@ -182,14 +182,14 @@ public class LocalizationManager : MonoBehaviour
     /// so textMeshList[0] reads "textList_9". The legacy list therefore must not exceed 9 items, or
     /// the two ranges overlap.
     /// </summary>
-    public void ActivateLanguage(string text)
+    public void ActivateLanguage(string language)
     {
 
         // Any missing key stops the update partway and is swallowed, leaving some texts in the old
         // language and the icon unchanged.
         try
         {
-            Localization.Language = text;
+            Localization.Language = language;
 
             if (Localization.Language == "fr")
             {

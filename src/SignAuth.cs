@@ -69,7 +69,7 @@ public class SignAuth : MonoBehaviour
 
                    else if (data != null && GameManager.instance.maxScore > boardScore)
                    {
-                       ReportScore((int)GameManager.instance.maxScore);
+                       ReportScore(GameManager.instance.maxScore);
 
                    }
                });
